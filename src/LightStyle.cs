@@ -1,0 +1,9 @@
+namespace SpriteTile
+{
+    /// <summary>
+    /// A light's style, saved as one byte.
+    /// </summary>
+    public enum LightStyle
+    {
+    }
+}

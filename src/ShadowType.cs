@@ -1,0 +1,9 @@
+namespace SpriteTile
+{
+    /// <summary>
+    /// A light's shadow type, saved as one byte.
+    /// </summary>
+    public enum ShadowType
+    {
+    }
+}
