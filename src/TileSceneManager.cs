@@ -156,11 +156,11 @@ namespace SpriteTile
             }
             for (int c = 0; c < camTransforms.Length; c++)
             {
-                // A destroyed camera stops processing for the remaining cameras, colliders and
-                // animation this frame.
+                // A destroyed camera is skipped; the remaining cameras, colliders and animation
+                // still run.
                 if (camTransforms[c] == null)
                 {
-                    return;
+                    continue;
                 }
                 // Screen size is shared by all cameras, so only the first camera in a frame sees
                 // the change and triggers one refresh.
@@ -217,8 +217,8 @@ namespace SpriteTile
         }
 
         /// <summary>
-        /// Unlike LateUpdate, this reports a move even with zero delta and skips destroyed cameras
-        /// instead of stopping.
+        /// Unlike LateUpdate, this reports a move even with zero delta; destroyed cameras are
+        /// skipped.
         /// </summary>
         public void ForceUpdate()
         {

@@ -101,7 +101,7 @@ namespace SpriteTile.Tests
         }
 
         [Fact]
-        public void DestroyedCamera_StopsTheFrameAndForceUpdateSkipsIt()
+        public void DestroyedCamera_IsSkippedByLateUpdateAndForceUpdate()
         {
             GameObject second = new GameObject();
             second.AddComponent<Camera>();
@@ -111,11 +111,10 @@ namespace SpriteTile.Tests
             manager.SetColliderUpdate();
             manager.SetAnimation(true);
             EngineFrame.Run(0.02f);
-            Assert.Empty(log);
-            Assert.Empty(animationTimes);
+            Assert.Equal(new[] { "move 1 (3, 0, 0)", "colliders" }, log);
+            Assert.Equal(new[] { 0.02f }, animationTimes);
             manager.ForceUpdate();
-            manager.ForceUpdate();
-            Assert.Equal(new[] { "move 1 (3, 0, 0)", "move 1 (0, 0, 0)" }, log);
+            Assert.Equal(new[] { "move 1 (3, 0, 0)", "colliders", "move 1 (0, 0, 0)" }, log);
             Object.Destroy(second);
         }
 
